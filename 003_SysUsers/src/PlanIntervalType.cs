@@ -1,0 +1,13 @@
+namespace SysUsers
+{
+	/// <summary>
+	/// Unknown is first so it is value 0, the default of an unset field.
+	/// </summary>
+	public enum PlanIntervalType
+	{
+        Unknown,
+        Daily,
+        Weekly,
+        Monthly
+    }
+}
