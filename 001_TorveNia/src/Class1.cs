@@ -697,6 +697,13 @@ namespace TorveNia
         {
         }
 
+        /// <summary>
+        /// Valor que no es texto (números, 0/1, null).
+        /// </summary>
+        public Parametro(String valor) : this(valor, false)
+        {
+        }
+
         public Parametro(String valor, Boolean esString)
         {
             this._EsString = esString;
@@ -816,7 +823,15 @@ namespace TorveNia
         Insert = 2,
         Update = 3,
         Delete = 4,
-        Scalar = 5
+        Scalar = 5,
+        // Otros nombres de los mismos tipos.
+        Query = Select,
+        TipoConsulta = Select,
+        TipoInsercion = Insert,
+        TipoInsercionDatos = Insert,
+        TipoModificacion = Update,
+        TipoEliminacion = Delete,
+        Other = Scalar
     }
 
     public enum TipoSentenciaSql
