@@ -12,5 +12,449 @@
 
 -- ==== AR objects, items and actions (part 3) ====
 
+-- Common columns of every AR object; Type is the code prvGetARObjects switches on. No insert
+-- writes Enabled, so a new AR object starts enabled until UpdateARObjectStatus changes it.
+CREATE TABLE ARObject (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    MarkerID bigint NOT NULL REFERENCES Marker(ID) ON DELETE CASCADE,
+    Type tinyint NOT NULL,
+    Width float,
+    Height float,
+    OffsetX float,
+    OffsetY float,
+    OffsetZ float,
+    RotationX float,
+    RotationY float,
+    RotationZ float,
+    Surface tinyint,
+    Immersive tinyint,
+    ProjectedShadow bit,
+    CropProjectedShadow bit,
+    Name nvarchar(200),
+    Enabled bit NOT NULL DEFAULT 1,
+    Data nvarchar(4000),
+    ActionsShowDistance int,
+    MarkerlessTracking bit,
+    MarkerlessTrackingUpdate bit,
+    ActivateOnFirstTracking bit,
+    PlaneManagerMode tinyint
+);
+GO
+
+-- Type 1.
+CREATE TABLE Video (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Url nvarchar(500) NOT NULL,
+    KeyframeUrl nvarchar(500),
+    KeepAspectRatio bit NOT NULL,
+    ChromaKey bit,
+    ChromaKeyColor nvarchar(50),
+    ChromaKeyThreshold float,
+    ChromaKeySmoothing float,
+    AutoPlay bit,
+    HidePlayIcon bit,
+    LocalPath nvarchar(500),
+    Triggers nvarchar(4000),
+    MusicUrl nvarchar(500),
+    MusicVolume float
+);
+GO
+
+CREATE TABLE VideoItem (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    ARObjectID bigint NOT NULL REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Url nvarchar(500) NOT NULL,
+    LocalPath nvarchar(500),
+    Title nvarchar(200),
+    Description nvarchar(4000),
+    [References] nvarchar(4000)
+);
+GO
+
+-- Type 2.
+CREATE TABLE ImageSlide (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    LinkUrl nvarchar(500),
+    Time int,
+    Transition tinyint,
+    MusicUrl nvarchar(500),
+    MusicVolume float
+);
+GO
+
+CREATE TABLE ImageSlideItem (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    ARObjectID bigint NOT NULL REFERENCES ARObject(ID) ON DELETE CASCADE,
+    ImageUrl nvarchar(500) NOT NULL,
+    Title nvarchar(200) NOT NULL,
+    LinkUrl nvarchar(500),
+    Description nvarchar(4000),
+    [References] nvarchar(4000)
+);
+GO
+
+-- Type 3.
+CREATE TABLE Asset3D (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Url nvarchar(500) NOT NULL,
+    AssetName nvarchar(200) NOT NULL,
+    Version int NOT NULL,
+    ImmersionCameraPositionX float,
+    ImmersionCameraPositionY float,
+    ImmersionCameraPositionZ float,
+    ImmersionPhotoSphereUrl nvarchar(500),
+    ImmersionAssetScale float,
+    ImmersionCameraSpeed float,
+    ImmersionCameraBob bit,
+    ImmersionSphereScale float,
+    ImmersionAssetPositionX float,
+    ImmersionAssetPositionY float,
+    ImmersionAssetPositionZ float,
+    LoadingPosition tinyint
+);
+GO
+
+-- Type 4. Language and AvailableLanguages hold TextToSpeechLanguage codes, the list joined by ';'.
+CREATE TABLE TextToSpeech (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Text nvarchar(4000) NOT NULL,
+    Language tinyint NOT NULL,
+    AvailableLanguages nvarchar(500) NOT NULL,
+    Avatar nvarchar(500),
+    VoiceGender tinyint,
+    Triggers nvarchar(4000)
+);
+GO
+
+-- Type 5.
+CREATE TABLE ContentFeed (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    FeedUrl nvarchar(500) NOT NULL,
+    LinkUrl nvarchar(500),
+    ContentWidth int NOT NULL,
+    ContentHeight int NOT NULL
+);
+GO
+
+-- Type 6: only the common columns, and its items.
+CREATE TABLE ContactInfo (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE
+);
+GO
+
+CREATE TABLE ContactInfoItem (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    ARObjectID bigint NOT NULL REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Type tinyint NOT NULL,
+    Address nvarchar(500) NOT NULL,
+    Subject nvarchar(200),
+    Body nvarchar(4000)
+);
+GO
+
+-- Type 7.
+CREATE TABLE WebView (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Url nvarchar(500),
+    EmbedCode nvarchar(4000),
+    IWidth int NOT NULL,
+    IHeight int NOT NULL,
+    Scale tinyint NOT NULL,
+    CheckFBO bit NOT NULL
+);
+GO
+
+-- Type 8: only the common columns.
+CREATE TABLE Holder (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE
+);
+GO
+
+-- Type 9.
+CREATE TABLE Assistant (
+    ARObjectID bigint NOT NULL PRIMARY KEY REFERENCES ARObject(ID) ON DELETE CASCADE,
+    AssistantID nvarchar(200) NOT NULL,
+    Avatar nvarchar(500),
+    Language tinyint NOT NULL,
+    VoiceGender tinyint NOT NULL,
+    WelcomeMessage bit,
+    AvailableLanguages nvarchar(500) NOT NULL,
+    VoicePitch float
+);
+GO
+
+CREATE TABLE ARAction (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    ARObjectID bigint NOT NULL REFERENCES ARObject(ID) ON DELETE CASCADE,
+    Type tinyint NOT NULL,
+    Interactions int NOT NULL,
+    Target nvarchar(500)
+);
+GO
+
+CREATE PROCEDURE GetARObjects @MarkerID bigint AS
+SELECT ID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ, Surface, Immersive,
+    ProjectedShadow, CropProjectedShadow, Name, Enabled, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, ActivateOnFirstTracking, PlaneManagerMode
+FROM ARObject WHERE MarkerID = @MarkerID ORDER BY ID;
+GO
+
+CREATE PROCEDURE GetARObject @ID bigint AS
+SELECT ID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ, Surface, Immersive,
+    ProjectedShadow, CropProjectedShadow, Name, Enabled, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, ActivateOnFirstTracking, PlaneManagerMode
+FROM ARObject WHERE ID = @ID;
+GO
+
+CREATE PROCEDURE InsertVideo @MarkerID bigint, @Url nvarchar(500), @KeyframeUrl nvarchar(500), @KeepAspectRatio bit,
+    @Width float, @Height float, @OffsetX float, @OffsetY float, @OffsetZ float,
+    @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @Immersive tinyint,
+    @ProjectedShadow bit, @ChromaKey bit, @ChromaKeyColor nvarchar(50), @ChromaKeyThreshold float,
+    @ChromaKeySmoothing float, @AutoPlay bit, @HidePlayIcon bit, @Name nvarchar(200), @Data nvarchar(4000),
+    @ActionsShowDistance int, @MarkerlessTracking bit, @MarkerlessTrackingUpdate bit, @CropProjectedShadow bit,
+    @ActivateOnFirstTracking bit, @LocalPath nvarchar(500), @PlaneManagerMode tinyint, @Triggers nvarchar(4000),
+    @MusicUrl nvarchar(500), @MusicVolume float AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, Immersive, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, ActivateOnFirstTracking, PlaneManagerMode)
+VALUES (@MarkerID, 1, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @Immersive, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @ActivateOnFirstTracking, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO Video (ARObjectID, Url, KeyframeUrl, KeepAspectRatio, ChromaKey, ChromaKeyColor, ChromaKeyThreshold,
+    ChromaKeySmoothing, AutoPlay, HidePlayIcon, LocalPath, Triggers, MusicUrl, MusicVolume)
+VALUES (SCOPE_IDENTITY(), @Url, @KeyframeUrl, @KeepAspectRatio, @ChromaKey, @ChromaKeyColor, @ChromaKeyThreshold,
+    @ChromaKeySmoothing, @AutoPlay, @HidePlayIcon, @LocalPath, @Triggers, @MusicUrl, @MusicVolume);
+GO
+
+CREATE PROCEDURE InsertVideoItem @VideoID bigint, @Url nvarchar(500), @LocalPath nvarchar(500), @Title nvarchar(200),
+    @Description nvarchar(4000), @References nvarchar(4000) AS
+INSERT INTO VideoItem (ARObjectID, Url, LocalPath, Title, Description, [References])
+VALUES (@VideoID, @Url, @LocalPath, @Title, @Description, @References);
+GO
+
+CREATE PROCEDURE InsertImageSlide @MarkerID bigint, @Width float, @Height float, @OffsetX float, @OffsetY float,
+    @OffsetZ float, @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @LinkUrl nvarchar(500),
+    @Immersive tinyint, @ProjectedShadow bit, @Name nvarchar(200), @Data nvarchar(4000), @ActionsShowDistance int,
+    @MarkerlessTracking bit, @MarkerlessTrackingUpdate bit, @CropProjectedShadow bit, @ActivateOnFirstTracking bit,
+    @PlaneManagerMode tinyint, @Time int, @Transition tinyint, @MusicUrl nvarchar(500), @MusicVolume float AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, Immersive, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, ActivateOnFirstTracking, PlaneManagerMode)
+VALUES (@MarkerID, 2, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @Immersive, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @ActivateOnFirstTracking, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO ImageSlide (ARObjectID, LinkUrl, Time, Transition, MusicUrl, MusicVolume)
+VALUES (SCOPE_IDENTITY(), @LinkUrl, @Time, @Transition, @MusicUrl, @MusicVolume);
+GO
+
+CREATE PROCEDURE InsertImageSlideItem @ImageSlideID bigint, @ImageUrl nvarchar(500), @Title nvarchar(200),
+    @LinkUrl nvarchar(500), @Description nvarchar(4000), @References nvarchar(4000) AS
+INSERT INTO ImageSlideItem (ARObjectID, ImageUrl, Title, LinkUrl, Description, [References])
+VALUES (@ImageSlideID, @ImageUrl, @Title, @LinkUrl, @Description, @References);
+GO
+
+CREATE PROCEDURE InsertAsset3D @MarkerID bigint, @Url nvarchar(500), @Width float, @AssetName nvarchar(200),
+    @Version int, @OffsetX float, @OffsetY float, @OffsetZ float, @RotationX float, @RotationY float,
+    @RotationZ float, @Immersive tinyint, @ImmersionCameraPositionX float, @ImmersionCameraPositionY float,
+    @ImmersionCameraPositionZ float, @ImmersionPhotoSphereUrl nvarchar(500), @ImmersionAssetScale float,
+    @ImmersionCameraSpeed float, @ImmersionCameraBob bit, @ImmersionSphereScale float,
+    @ImmersionAssetPositionX float, @ImmersionAssetPositionY float, @ImmersionAssetPositionZ float,
+    @ProjectedShadow bit, @ActivateOnFirstTracking bit, @Name nvarchar(200), @LoadingPosition tinyint,
+    @Data nvarchar(4000), @ActionsShowDistance int, @MarkerlessTracking bit, @MarkerlessTrackingUpdate bit,
+    @CropProjectedShadow bit, @PlaneManagerMode tinyint AS
+INSERT INTO ARObject (MarkerID, Type, Width, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Immersive, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, ActivateOnFirstTracking, PlaneManagerMode)
+VALUES (@MarkerID, 3, @Width, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Immersive, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @ActivateOnFirstTracking, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO Asset3D (ARObjectID, Url, AssetName, Version, ImmersionCameraPositionX, ImmersionCameraPositionY,
+    ImmersionCameraPositionZ, ImmersionPhotoSphereUrl, ImmersionAssetScale, ImmersionCameraSpeed, ImmersionCameraBob,
+    ImmersionSphereScale, ImmersionAssetPositionX, ImmersionAssetPositionY, ImmersionAssetPositionZ, LoadingPosition)
+VALUES (SCOPE_IDENTITY(), @Url, @AssetName, @Version, @ImmersionCameraPositionX, @ImmersionCameraPositionY,
+    @ImmersionCameraPositionZ, @ImmersionPhotoSphereUrl, @ImmersionAssetScale, @ImmersionCameraSpeed, @ImmersionCameraBob,
+    @ImmersionSphereScale, @ImmersionAssetPositionX, @ImmersionAssetPositionY, @ImmersionAssetPositionZ, @LoadingPosition);
+GO
+
+CREATE PROCEDURE InsertTextToSpeech @MarkerID bigint, @Text nvarchar(4000), @Language tinyint,
+    @AvailableLanguages nvarchar(500), @Width float, @OffsetX float, @OffsetY float, @OffsetZ float,
+    @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @ProjectedShadow bit,
+    @Name nvarchar(200), @Data nvarchar(4000), @ActionsShowDistance int, @MarkerlessTracking bit,
+    @MarkerlessTrackingUpdate bit, @CropProjectedShadow bit, @Avatar nvarchar(500), @VoiceGender tinyint,
+    @PlaneManagerMode tinyint, @Triggers nvarchar(4000) AS
+INSERT INTO ARObject (MarkerID, Type, Width, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, PlaneManagerMode)
+VALUES (@MarkerID, 4, @Width, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO TextToSpeech (ARObjectID, Text, Language, AvailableLanguages, Avatar, VoiceGender, Triggers)
+VALUES (SCOPE_IDENTITY(), @Text, @Language, @AvailableLanguages, @Avatar, @VoiceGender, @Triggers);
+GO
+
+CREATE PROCEDURE InsertContentFeed @MarkerID bigint, @FeedUrl nvarchar(500), @LinkUrl nvarchar(500),
+    @ContentWidth int, @ContentHeight int, @Width float, @Height float, @OffsetX float, @OffsetY float,
+    @OffsetZ float, @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @ProjectedShadow bit,
+    @Name nvarchar(200), @ActionsShowDistance int, @MarkerlessTracking bit, @MarkerlessTrackingUpdate bit,
+    @CropProjectedShadow bit, @PlaneManagerMode tinyint AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, ProjectedShadow, CropProjectedShadow, Name, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, PlaneManagerMode)
+VALUES (@MarkerID, 5, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @ProjectedShadow, @CropProjectedShadow, @Name, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO ContentFeed (ARObjectID, FeedUrl, LinkUrl, ContentWidth, ContentHeight)
+VALUES (SCOPE_IDENTITY(), @FeedUrl, @LinkUrl, @ContentWidth, @ContentHeight);
+GO
+
+CREATE PROCEDURE InsertContactInfo @MarkerID bigint, @Width float, @Height float, @OffsetX float, @OffsetY float,
+    @OffsetZ float, @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @ProjectedShadow bit,
+    @Name nvarchar(200), @Data nvarchar(4000), @ActionsShowDistance int, @MarkerlessTracking bit,
+    @MarkerlessTrackingUpdate bit, @CropProjectedShadow bit, @PlaneManagerMode tinyint AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, PlaneManagerMode)
+VALUES (@MarkerID, 6, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO ContactInfo (ARObjectID) VALUES (SCOPE_IDENTITY());
+GO
+
+CREATE PROCEDURE InsertContactInfoItem @ContactInfoID bigint, @Type tinyint, @Address nvarchar(500),
+    @Subject nvarchar(200), @Body nvarchar(4000) AS
+INSERT INTO ContactInfoItem (ARObjectID, Type, Address, Subject, Body)
+VALUES (@ContactInfoID, @Type, @Address, @Subject, @Body);
+GO
+
+CREATE PROCEDURE InsertWebView @MarkerID bigint, @Url nvarchar(500), @EmbedCode nvarchar(4000), @IWidth int,
+    @IHeight int, @Scale tinyint, @CheckFBO bit, @Width float, @Height float, @OffsetX float, @OffsetY float,
+    @OffsetZ float, @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @ProjectedShadow bit,
+    @Name nvarchar(200), @Data nvarchar(4000), @ActionsShowDistance int, @MarkerlessTracking bit,
+    @MarkerlessTrackingUpdate bit, @CropProjectedShadow bit, @PlaneManagerMode tinyint AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, ProjectedShadow, CropProjectedShadow, Name, Data, ActionsShowDistance, MarkerlessTracking,
+    MarkerlessTrackingUpdate, PlaneManagerMode)
+VALUES (@MarkerID, 7, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @ProjectedShadow, @CropProjectedShadow, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking,
+    @MarkerlessTrackingUpdate, @PlaneManagerMode);
+SELECT SCOPE_IDENTITY();
+INSERT INTO WebView (ARObjectID, Url, EmbedCode, IWidth, IHeight, Scale, CheckFBO)
+VALUES (SCOPE_IDENTITY(), @Url, @EmbedCode, @IWidth, @IHeight, @Scale, @CheckFBO);
+GO
+
+CREATE PROCEDURE InsertHolder @MarkerID bigint, @Width float, @Height float, @OffsetX float, @OffsetY float,
+    @OffsetZ float, @RotationX float, @RotationY float, @RotationZ float, @Surface tinyint, @Name nvarchar(200),
+    @Data nvarchar(4000), @ActionsShowDistance int, @MarkerlessTracking bit, @MarkerlessTrackingUpdate bit AS
+INSERT INTO ARObject (MarkerID, Type, Width, Height, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ,
+    Surface, Name, Data, ActionsShowDistance, MarkerlessTracking, MarkerlessTrackingUpdate)
+VALUES (@MarkerID, 8, @Width, @Height, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ,
+    @Surface, @Name, @Data, @ActionsShowDistance, @MarkerlessTracking, @MarkerlessTrackingUpdate);
+SELECT SCOPE_IDENTITY();
+INSERT INTO Holder (ARObjectID) VALUES (SCOPE_IDENTITY());
+GO
+
+CREATE PROCEDURE InsertAssistant @MarkerID bigint, @Width float, @OffsetX float, @OffsetY float, @OffsetZ float,
+    @RotationX float, @RotationY float, @RotationZ float, @Name nvarchar(200), @Data nvarchar(4000),
+    @AssistantID nvarchar(200), @Avatar nvarchar(500), @Language tinyint, @VoiceGender tinyint, @WelcomeMessage bit,
+    @AvailableLanguages nvarchar(500), @VoicePitch float AS
+INSERT INTO ARObject (MarkerID, Type, Width, OffsetX, OffsetY, OffsetZ, RotationX, RotationY, RotationZ, Name, Data)
+VALUES (@MarkerID, 9, @Width, @OffsetX, @OffsetY, @OffsetZ, @RotationX, @RotationY, @RotationZ, @Name, @Data);
+SELECT SCOPE_IDENTITY();
+INSERT INTO Assistant (ARObjectID, AssistantID, Avatar, Language, VoiceGender, WelcomeMessage, AvailableLanguages, VoicePitch)
+VALUES (SCOPE_IDENTITY(), @AssistantID, @Avatar, @Language, @VoiceGender, @WelcomeMessage, @AvailableLanguages, @VoicePitch);
+GO
+
+CREATE PROCEDURE InsertAction @ARObjectID bigint, @Type tinyint, @Interactions int, @Target nvarchar(500) AS
+INSERT INTO ARAction (ARObjectID, Type, Interactions, Target) VALUES (@ARObjectID, @Type, @Interactions, @Target);
+GO
+
+CREATE PROCEDURE GetARObjectVideo @ID bigint AS
+SELECT ARObjectID AS ID, Url, KeyframeUrl, KeepAspectRatio, ChromaKey, ChromaKeyColor, ChromaKeyThreshold,
+    ChromaKeySmoothing, AutoPlay, HidePlayIcon, LocalPath, Triggers, MusicUrl, MusicVolume
+FROM Video WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetVideoItems @VideoID bigint AS
+SELECT ID, Url, LocalPath, Title, Description, [References] FROM VideoItem WHERE ARObjectID = @VideoID ORDER BY ID;
+GO
+
+CREATE PROCEDURE GetARObjectImageSlide @ID bigint AS
+SELECT ARObjectID AS ID, LinkUrl, Time, Transition, MusicUrl, MusicVolume FROM ImageSlide WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetImageSlideItems @ImageSlideID bigint AS
+SELECT ID, ImageUrl, Title, LinkUrl, Description, [References] FROM ImageSlideItem
+WHERE ARObjectID = @ImageSlideID ORDER BY ID;
+GO
+
+CREATE PROCEDURE GetARObjectAsset3D @ID bigint AS
+SELECT ARObjectID AS ID, Url, AssetName, Version, ImmersionCameraPositionX, ImmersionCameraPositionY,
+    ImmersionCameraPositionZ, ImmersionPhotoSphereUrl, ImmersionAssetScale, ImmersionCameraSpeed, ImmersionCameraBob,
+    ImmersionSphereScale, ImmersionAssetPositionX, ImmersionAssetPositionY, ImmersionAssetPositionZ, LoadingPosition
+FROM Asset3D WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetARObjectTextToSpeech @ID bigint AS
+SELECT ARObjectID AS ID, Text, Language, AvailableLanguages, Avatar, VoiceGender, Triggers
+FROM TextToSpeech WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetARObjectContentFeed @ID bigint AS
+SELECT ARObjectID AS ID, FeedUrl, LinkUrl, ContentWidth, ContentHeight FROM ContentFeed WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetARObjectContactInfo @ID bigint AS
+SELECT ARObjectID AS ID FROM ContactInfo WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetContactInfoItems @ContactInfoID bigint AS
+SELECT ID, Type, Address, Subject, Body FROM ContactInfoItem WHERE ARObjectID = @ContactInfoID ORDER BY ID;
+GO
+
+CREATE PROCEDURE GetARObjectWebView @ID bigint AS
+SELECT ARObjectID AS ID, Url, EmbedCode, IWidth, IHeight, Scale, CheckFBO FROM WebView WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetARObjectHolder @ID bigint AS
+SELECT ARObjectID AS ID FROM Holder WHERE ARObjectID = @ID;
+GO
+
+CREATE PROCEDURE GetARObjectAssistant @ID bigint AS
+SELECT ARObjectID AS ID, AssistantID, Avatar, Language, VoiceGender, WelcomeMessage, AvailableLanguages, VoicePitch
+FROM Assistant WHERE ARObjectID = @ID;
+GO
+
+-- Every assistant with that AssistantID, oldest first; GetAssistantLanguage reads the first.
+CREATE PROCEDURE GetAssistantByAssistantID @AssistantID nvarchar(200) AS
+SELECT ARObjectID AS ID, AssistantID, Avatar, Language, VoiceGender, WelcomeMessage, AvailableLanguages, VoicePitch
+FROM Assistant WHERE AssistantID = @AssistantID ORDER BY ARObjectID;
+GO
+
+CREATE PROCEDURE GetARObjectActions @ARObjectID bigint AS
+SELECT Type, Interactions, Target FROM ARAction WHERE ARObjectID = @ARObjectID ORDER BY ID;
+GO
+
+CREATE PROCEDURE UpdateARObjectStatus @ID bigint, @Enabled bit AS
+UPDATE ARObject SET Enabled = @Enabled WHERE ID = @ID;
+GO
+
+CREATE PROCEDURE DeleteARObject @ID bigint AS
+DELETE FROM ARObject WHERE ID = @ID;
+GO
+
+CREATE PROCEDURE DeleteARObjects @MarkerID bigint AS
+DELETE FROM ARObject WHERE MarkerID = @MarkerID;
+GO
+
+-- Counts one interaction on the object's actions of that type; an object without one is left as it is.
+CREATE PROCEDURE AddActionInteraction @ARObjectID bigint, @Type tinyint AS
+UPDATE ARAction SET Interactions = Interactions + 1 WHERE ARObjectID = @ARObjectID AND Type = @Type;
+GO
 
 -- ==== end of part 3 ====
