@@ -607,7 +607,7 @@ namespace RalsaZa
                     //ARObject
                     if (m.ARObjects != null && m.ARObjects.Length > 0)
                     {
-                        // Only these eight exact types are stored; any other ARObject subtype in
+                        // Only these nine exact types are stored; any other ARObject subtype in
                         // the array is skipped without error.
                         foreach (ARObject obj in m.ARObjects)
                         {
@@ -621,6 +621,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -679,6 +681,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -729,6 +733,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -782,6 +788,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -865,6 +873,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -925,6 +935,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -974,6 +986,8 @@ namespace RalsaZa
                                 InsertTextToSpeech((TextToSpeech)obj, parentID);
                             else if (obj.GetType() == typeof(ContentFeed))
                                 InsertContentFeed((ContentFeed)obj, parentID);
+                            else if (obj.GetType() == typeof(ContactInfo))
+                                InsertContactInfo((ContactInfo)obj, parentID);
                             else if (obj.GetType() == typeof(WebView))
                                 InsertWebView((WebView)obj, parentID);
                             else if (obj.GetType() == typeof(Holder))
@@ -1498,8 +1512,7 @@ namespace RalsaZa
         }
 
         /// <summary>
-        /// Stores contact info with its items and actions under the marker. InsertMarker does not
-        /// route any type to this method.
+        /// Stores contact info with its items and actions under the marker.
         /// </summary>
         public void InsertContactInfo(ContactInfo contactInfo, long markerID)
         {
@@ -1617,8 +1630,7 @@ namespace RalsaZa
         }
 
         /// <summary>
-        /// Stores an assistant under the marker. Unlike the other AR object inserts, it writes no
-        /// actions.
+        /// Stores an assistant with its actions under the marker.
         /// </summary>
         public void InsertAssistant(Assistant assistant, long markerID)
         {
@@ -1666,6 +1678,8 @@ namespace RalsaZa
 
             DBRespuesta resultado = _TorveNia.SQL(sentencia);
             long parentID = Int64.Parse(resultado.Scalar);
+
+            InsertARObjectAction(assistant.Actions, parentID);
         }
         #endregion
 
