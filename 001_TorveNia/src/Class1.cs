@@ -275,10 +275,18 @@ namespace TorveNia
                 case DBTipo.SQLite:
                     break;
                 case DBTipo.MSSQL:
-                    break;
+                    try
+                    {
+                        this._SQLConexion.Open();
+                        this._SQLConexion.Close();
+                        return true;
+                    }
+                    catch (Exception)
+                    {
+                        return false;
+                    }
             }
 
-            // Always returns false.
             return false;
         }
 
