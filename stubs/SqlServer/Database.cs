@@ -139,7 +139,11 @@ namespace SqlServerStandIn
             for (int depth = 0; i < sql.Length; i++)
             {
                 char c = sql[i];
-                if (c == '\'') i = sql.IndexOf('\'', i + 1);
+                if (c == '\'' || c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
+                {
+                    i = sql.IndexOf(c == '\'' ? "'" : "\n", i + 1, StringComparison.Ordinal);
+                    if (i < 0) break;
+                }
                 else if (c == '(') depth++;
                 else if (c == ')' && depth-- == 0) return i;
                 else if (c == ';' && depth == 0) return i;

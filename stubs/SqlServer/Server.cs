@@ -181,10 +181,14 @@ namespace SqlServerStandIn
         /// <summary>Writes the result sets of a run, or its error, closed by DONE (batch) or DONEPROC (RPC).</summary>
         static void Answer(Writer w, byte done, Func<List<Result>> run)
         {
-            List<Result> results;
+            Writer results = new Writer();
             try
             {
-                results = run();
+                foreach (Result result in run())
+                {
+                    results.Result(result);
+                    results.Done(done == 0xFE ? (byte)0xFF : (byte)0xFD, 0x11, result.Rows.Count);
+                }
             }
             catch (Exception e)
             {
@@ -192,11 +196,7 @@ namespace SqlServerStandIn
                 w.Done(done, 0x02, 0);
                 return;
             }
-            foreach (Result result in results)
-            {
-                w.Result(result);
-                w.Done(done == 0xFE ? (byte)0xFF : (byte)0xFD, 0x11, result.Rows.Count);
-            }
+            results.WriteTo(w);
             if (done == 0xFE)
             {
                 w.Bytes(0x79); w.I32(0);
