@@ -496,6 +496,9 @@ namespace SysUsers
 				case UserType.Administrator:
 					userType = "4";
 					break;
+				case UserType.Manager:
+					userType = "5";
+					break;
 			}
 			sentencia.AgregarParametro(new Parametro(userType, false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(readOnly).ToString(), false));
