@@ -168,7 +168,7 @@ namespace SqlServerStandIn
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
                         r.Names[i] = reader.GetName(i);
-                        r.Types[i] = reader.GetDataTypeName(i).ToLowerInvariant();
+                        r.Types[i] = reader.GetDataTypeName(i).Split('(')[0].Trim().ToLowerInvariant();
                     }
                     while (reader.Read())
                     {
