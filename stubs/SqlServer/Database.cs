@@ -96,6 +96,8 @@ namespace SqlServerStandIn
         static object Convert(object v, string type)
         {
             if (v == null || v is DBNull) return DBNull.Value;
+            // As on SQL Server, an empty text given for a number is 0.
+            if (v is string t && t.Trim().Length == 0 && type != "datetime" && !type.Contains("char") && !type.Contains("text")) v = 0m;
             switch (type)
             {
                 case "bit":
