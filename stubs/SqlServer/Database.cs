@@ -96,6 +96,8 @@ namespace SqlServerStandIn
         static object Convert(object v, string type)
         {
             if (v == null || v is DBNull) return DBNull.Value;
+            // As on SQL Server, an empty text given for a number is 0.
+            if (v is string t && t.Trim().Length == 0 && type != "datetime" && !type.Contains("char") && !type.Contains("text")) v = 0m;
             switch (type)
             {
                 case "bit":
@@ -168,7 +170,7 @@ namespace SqlServerStandIn
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
                         r.Names[i] = reader.GetName(i);
-                        r.Types[i] = reader.GetDataTypeName(i).ToLowerInvariant();
+                        r.Types[i] = reader.GetDataTypeName(i).Split('(')[0].Trim().ToLowerInvariant();
                     }
                     while (reader.Read())
                     {
