@@ -18,10 +18,13 @@ public class iRealARObjectTests
     Marker NewMarker(params ARObject[] objects)
     {
         string tag = Guid.NewGuid().ToString("N");
-        _Real.InsertProject(new Project { Name = tag, UserID = 1 });
-        long projectID = _Real.GetProjects(1, tag, 1).Single().ID;
-        _Real.InsertProduct(new Product { ProjectID = projectID, Name = tag });
-        long productID = _Real.GetProducts(projectID, tag, 1).Single().ID;
+        long userID = Random.Shared.NextInt64(1L << 40, 1L << 50);
+        _Real.InsertProject(new Project { Name = tag, UserID = userID });
+        long projectID = _Real.GetProjects(userID, tag, 0).Single().ID;
+        // The product takes the four post-processing effects.
+        PostProcessingEffect[] effects = Enumerable.Range(0, 4).Select(i => new PostProcessingEffect()).ToArray();
+        _Real.InsertProduct(new Product { ProjectID = projectID, Name = tag, Effects = effects });
+        long productID = _Real.GetProducts(projectID, tag, 0).Single().ID;
         _Real.InsertMarker(new FrameMarker { ProductID = productID, MarkerID = 3, ARObjects = objects });
         return _Real.GetMarkers(productID).Single();
     }
