@@ -70,6 +70,7 @@ namespace SqlServerStandIn
         /// <summary>One client: reads its messages and answers each one.</summary>
         void Serve(TcpClient client)
         {
+            client.NoDelay = true;
             NetworkStream stream = client.GetStream();
             int packetSize = 4096;
             bool inTransaction = false;
