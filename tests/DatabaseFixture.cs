@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using RalsaZa;
 using SqlServerStandIn;
 
 /// <summary>One stand-in server for the whole test run, loaded with every */Database/*.sql of the repository.</summary>
@@ -27,6 +28,18 @@ public sealed class DatabaseFixture : IDisposable
     }
 
     public string ConnectionString { get; }
+
+    /// <summary>A new project and product (with its four effects) under a user ID of no registered user; gives the product's ID.</summary>
+    public static long NewProduct(iReal ireal)
+    {
+        string name = Guid.NewGuid().ToString("N");
+        long userID = Random.Shared.NextInt64(1L << 40, 1L << 50);
+        ireal.InsertProject(new Project { Name = name, UserID = userID });
+        long projectID = ireal.GetProjects(userID, name, 0).Single().ID;
+        ireal.InsertProduct(new Product { ProjectID = projectID, Name = name,
+            Effects = Enumerable.Range(0, 4).Select(i => new PostProcessingEffect()).ToArray() });
+        return ireal.GetProducts(projectID, name, 0).Single().ID;
+    }
 
     public void Dispose()
     {

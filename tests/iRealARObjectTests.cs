@@ -14,17 +14,10 @@ public class iRealARObjectTests
         _Real = new iReal(db.ConnectionString, DBTipo.MSSQL, Media);
     }
 
-    /// <summary>A new project, product and frame marker holding the given AR objects; returns the stored marker.</summary>
+    /// <summary>A new product and frame marker holding the given AR objects; returns the stored marker.</summary>
     Marker NewMarker(params ARObject[] objects)
     {
-        string tag = Guid.NewGuid().ToString("N");
-        long userID = Random.Shared.NextInt64(1L << 40, 1L << 50);
-        _Real.InsertProject(new Project { Name = tag, UserID = userID });
-        long projectID = _Real.GetProjects(userID, tag, 0).Single().ID;
-        // The product takes the four post-processing effects.
-        PostProcessingEffect[] effects = Enumerable.Range(0, 4).Select(i => new PostProcessingEffect()).ToArray();
-        _Real.InsertProduct(new Product { ProjectID = projectID, Name = tag, Effects = effects });
-        long productID = _Real.GetProducts(projectID, tag, 0).Single().ID;
+        long productID = DatabaseFixture.NewProduct(_Real);
         _Real.InsertMarker(new FrameMarker { ProductID = productID, MarkerID = 3, ARObjects = objects });
         return _Real.GetMarkers(productID).Single();
     }

@@ -15,18 +15,6 @@ public class iRealMarkerTests
         _iReal = new iReal(db.ConnectionString, DBTipo.MSSQL, Media);
     }
 
-    // A new project and product of their own, found back by a unique name.
-    long NewProduct()
-    {
-        string name = Guid.NewGuid().ToString("N");
-        long userID = Random.Shared.NextInt64(1L << 40, 1L << 50);
-        _iReal.InsertProject(new Project { Name = name, UserID = userID });
-        long projectID = _iReal.GetProjects(userID, "", 0).Single(p => p.Name == name).ID;
-        _iReal.InsertProduct(new Product { ProjectID = projectID, Name = name,
-            Effects = Enumerable.Range(0, 4).Select(i => new PostProcessingEffect()).ToArray() });
-        return _iReal.GetProducts(projectID, "", 0).Single(p => p.Name == name).ID;
-    }
-
     // Every marker kind with every field its insert and update write; n = 1 and n = 2 differ in
     // each of them. The two object targets have a mask in turn, so an update adds one and drops one.
     static Marker[] Kinds(long productID, int n)
@@ -68,7 +56,7 @@ public class iRealMarkerTests
     [Fact]
     public void InsertMarkerGivesBackEachKind()
     {
-        long productID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal);
         Marker[] written = Kinds(productID, 1);
         foreach (Marker m in written)
             _iReal.InsertMarker(m);
@@ -86,7 +74,7 @@ public class iRealMarkerTests
     [Fact]
     public void UpdateMarkerChangesEachKind()
     {
-        long productID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal);
         foreach (Marker m in Kinds(productID, 1))
             _iReal.InsertMarker(m);
         long[] ids = _iReal.GetMarkers(productID).Select(m => m.ID).OrderBy(id => id).ToArray();
@@ -104,7 +92,7 @@ public class iRealMarkerTests
     [Fact]
     public void InsertMarkerLeavesNothingWhenAnARObjectFails()
     {
-        long productID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal);
         FrameMarker marker = new FrameMarker { ProductID = productID, MarkerID = 3,
             ARObjects = new ARObject[] { new Holder { Actions = null } } };
 
@@ -116,7 +104,7 @@ public class iRealMarkerTests
     [Fact]
     public void GetUsedImageTargetsAndFrameMarkerIDsReadTheProductsMarkers()
     {
-        long productID = NewProduct(), otherID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal), otherID = DatabaseFixture.NewProduct(_iReal);
         _iReal.InsertMarker(new ImageTarget { ProductID = productID, Target = "first" });
         _iReal.InsertMarker(new ImageTarget { ProductID = productID, Target = "second" });
         _iReal.InsertMarker(new CylinderTarget { ProductID = productID, Target = "cylinder" });
@@ -132,7 +120,7 @@ public class iRealMarkerTests
     [Fact]
     public void DeleteMarkerTakesItsARObjectsWithIt()
     {
-        long productID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal);
         _iReal.InsertMarker(new FrameMarker { ProductID = productID, MarkerID = 1, ARObjects = new ARObject[] { new Holder() } });
         _iReal.InsertMarker(new VuMark { ProductID = productID, Value = "kept" });
         Marker[] markers = _iReal.GetMarkers(productID).OrderBy(m => m.ID).ToArray();
@@ -149,7 +137,7 @@ public class iRealMarkerTests
     [Fact]
     public void GetProductReturnsItsMarkers()
     {
-        long productID = NewProduct();
+        long productID = DatabaseFixture.NewProduct(_iReal);
         _iReal.InsertMarker(new FrameMarker { ProductID = productID, MarkerID = 5 });
         _iReal.InsertMarker(new VuMark { ProductID = productID, Value = "product" });
 
