@@ -209,9 +209,11 @@ public class iRealProductTests
         Project from = NewProject(ireal, user);
         Project to = NewProject(ireal, user);
         Product product = NewProduct(ireal, from.ID, Unique("Product"));
+        Assert.Equal(from.ID, ireal.GetProduct(product.ID).ProjectID);
 
         ireal.MoveProduct(product.ID, to.ID);
 
+        Assert.Equal(to.ID, ireal.GetProduct(product.ID).ProjectID);
         Assert.Empty(ireal.GetProducts(from.ID, "", 0));
         Assert.Equal(product.ID, ireal.GetProducts(to.ID, "", 0).Single().ID);
     }

@@ -2221,6 +2221,7 @@ namespace RalsaZa
                 registros[I].SimultaneousVideoPlay = (bool)resultado.DataView[I]["SimultaneousVideoPlay"];
                 registros[I].Count = _TorveNia.ParsearDato<long>(resultado.DataView[I]["Count"]);
                 registros[I].UserID = _TorveNia.ParsearDato<long>(resultado.DataView[I]["UserID"]);
+                registros[I].ProjectID = _TorveNia.ParsearDato<long>(resultado.DataView[I]["ProjectID"]);
 
                 // Dataset URLs are set only when both files are present; a product with just one
                 // of them gets neither.
