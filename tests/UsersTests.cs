@@ -90,14 +90,15 @@ public class UsersTests
         Assert.Equal(UserType.Unknown, read.Type);
         Assert.Equal(0, read.Plan.ID);
 
-        Assert.Equal(id, _Users.GetUser(user.Credentials.UserName).Person.ID);
+        Assert.Equal(id, _Users.GetUser(user.Credentials.UserName.ToUpperInvariant()).Person.ID);
         Assert.Equal(id, _Users.GetUserByEmail(user.Person.Email).Person.ID);
         Assert.Equal(id, _Users.GetUsers(UserType.Unknown, user.Person.Email, null, 0).Single().Person.ID);
         Assert.Equal(id, _Users.GetUsers(UserType.Unknown, null, user.Person.Mobile, 0).Single().Person.ID);
         Assert.Empty(_Users.GetUsers(UserType.Unknown, user.Person.Email, "0", 0));
 
-        // A second user with the same email is refused.
+        // A second user with the same email, in capitals, is refused.
         user.Credentials.UserName = "other" + Tag();
+        user.Person.Email = user.Person.Email.ToUpperInvariant();
         Assert.Throws<Exception>(() => _Users.InsertUser(user, false));
         Assert.Equal(0, _Users.GetUser(user.Credentials.UserName).Person.ID);
     }

@@ -116,10 +116,13 @@ namespace SqlServerStandIn
             return v;
         }
 
-        /// <summary>The T-SQL that SQLite does not take, rewritten: IDENTITY, SCOPE_IDENTITY, GETDATE and TOP.</summary>
+        /// <summary>The T-SQL that SQLite does not take, rewritten: IDENTITY, SCOPE_IDENTITY, GETDATE and TOP;
+        /// a table's character columns compare without case, as under SQL Server's default collation.</summary>
         static string Rewrite(string sql)
         {
-            sql = Regex.Replace(sql, @"\bbigint\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)", "INTEGER", RegexOptions.IgnoreCase);
+            sql = Regex.Replace(sql, @"\bbigint\s+IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+PRIMARY\s+KEY\b", "INTEGER PRIMARY KEY AUTOINCREMENT", RegexOptions.IgnoreCase);
+            if (Regex.IsMatch(sql, @"\A\s*CREATE\s+TABLE\b", RegexOptions.IgnoreCase))
+                sql = Regex.Replace(sql, @"([(,]\s*\w+\s+(?:n?(?:var)?char|n?text)\b(?:\s*\([^)]*\))?)", "$1 COLLATE NOCASE", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bSCOPE_IDENTITY\s*\(\s*\)", "last_insert_rowid()", RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bGETDATE\s*\(\s*\)", "datetime('now','localtime')", RegexOptions.IgnoreCase);
             Match top;
