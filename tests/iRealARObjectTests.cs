@@ -248,6 +248,12 @@ public class iRealARObjectTests
         Assert.Equal(new[] { (2, "Two", 12.0, -5.0, 0.0), (0, "Back", 1.0, 2.0, 3.0) },
             s.Items[0].References.Select(r => (r.ItemIndexToGo, r.Title, r.RotationX, r.RotationY, r.RotationZ)));
         Assert.Empty(s.Items[1].References);
+
+        ImageSlide noLink = NewImageSlide();
+        noLink.LinkUrl = null;
+        ImageSlide back = Stored(noLink);
+        Assert.Equal((null, null, null),
+            (back.LinkUrl, ((ImageSlide)_Real.GetARObject(back.ID)).LinkUrl, _Real.GetARObjectImageSlide(back.ID).LinkUrl));
     }
 
     [Fact]

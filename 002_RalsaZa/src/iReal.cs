@@ -1238,8 +1238,7 @@ namespace RalsaZa
             sentencia.AgregarParametro(new Parametro(slide.RotationY.ToString().Replace(",", ".")));
             sentencia.AgregarParametro(new Parametro(slide.RotationZ.ToString().Replace(",", ".")));
             sentencia.AgregarParametro(new Parametro(((int)slide.Surface).ToString()));
-            // Only the empty string becomes NULL here; a null LinkUrl is passed on as a value.
-            if (slide.LinkUrl != "")            
+            if (slide.LinkUrl != null && slide.LinkUrl != "")            
                 sentencia.AgregarParametro(new Parametro(slide.LinkUrl, true));            
             else
                 sentencia.AgregarParametro(new Parametro("null"));            
