@@ -20,6 +20,7 @@ public class DataRulesTests
         Assert.Equal(String.Empty, _Data.ParsearDato<string>(null));
         Assert.Equal("12", _Data.ParsearDato<string>(12));
         Assert.True(_Data.ParsearDato<bool>(true));
+        Assert.Equal(1.5m, _Data.ParsearDato<decimal>(1.5m));
         Assert.Throws<FormatException>(() => _Data.ParsearDato<int>("x"));
     }
 

@@ -94,6 +94,10 @@ namespace TorveNia
                 {
                     return (T)(Object)(Single.Parse(dato.ToString()));
                 }
+                else if (typeof(T) == typeof(Decimal))
+                {
+                    return (T)(Object)(Decimal.Parse(dato.ToString()));
+                }
             }
             return default(T);
         }
@@ -208,8 +212,8 @@ namespace TorveNia
                         break;
                     case DBTipo.MSSQL:
                         // The connection must be closed here. Open throws on a connection that is
-                        // already open, and any failure is reported as the database being locked.
-                        // The original exception is dropped.
+                        // already open. Any failure is thrown again with the original exception
+                        // inside.
                         this._SQLConexion.Open();
                         // Serializable holds range locks until commit or rollback, so other
                         // sessions touching the same rows wait. Keep transactions short.
@@ -217,9 +221,9 @@ namespace TorveNia
                         break;
                 }
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-                throw new Exception("La base de datos se encuentra bloqueada.");
+                throw new Exception("No se pudo abrir la transacción.", ex);
             }
         }
 
@@ -368,6 +372,7 @@ namespace TorveNia
             String Sentencia = "exec " + sentencia.Nombre + " ";
             DBRespuesta respuesta = new DBRespuesta();
             List<SqlParameter> parametrosSQL = new List<SqlParameter>();
+            SqlCommand comandoSQL = null;
 
             try
             {
@@ -390,7 +395,6 @@ namespace TorveNia
                     this._SQLConexion.Open();
                 }
 
-                SqlCommand comandoSQL;
                 // A command for an open transaction must be created with that transaction or
                 // SqlClient rejects it. Sentencia.EsTransaccion must be true exactly when
                 // AbrirTransaccion has been called and not yet committed or rolled back.
@@ -408,14 +412,16 @@ namespace TorveNia
                 switch (sentencia.Tipo)
                 {
                     case SentenciaTipo.Select:
-                        SqlDataAdapter adapter = new SqlDataAdapter();
-                        DataSet data = new DataSet();
+                        using (SqlDataAdapter adapter = new SqlDataAdapter())
+                        {
+                            DataSet data = new DataSet();
 
-                        adapter.SelectCommand = comandoSQL;
-                        adapter.Fill(data, "Datos");
-                        // Only the first result set is returned. Any later result sets filled into
-                        // the DataSet are dropped.
-                        respuesta.DataView = data.Tables[0].DefaultView;
+                            adapter.SelectCommand = comandoSQL;
+                            adapter.Fill(data, "Datos");
+                            // Only the first result set is returned. Any later result sets filled into
+                            // the DataSet are dropped.
+                            respuesta.DataView = data.Tables[0].DefaultView;
+                        }
                         break;
                     case SentenciaTipo.Insert:
                         // ExecuteScalar returns the first column of the first row, such as a new
@@ -445,7 +451,6 @@ namespace TorveNia
 
                 respuesta.Respuesta = DBRespuestaTipo.Correcto;
 
-                comandoSQL.Dispose();
                 return respuesta;
             }
             catch (SqlException SQLException)
@@ -459,7 +464,11 @@ namespace TorveNia
             {
                 // Outside a transaction the connection is closed after every command. Inside one
                 // it stays open, because the transaction is bound to it and needs it until commit
-                // or rollback.
+                // or rollback. The command is disposed in both cases.
+                if (comandoSQL != null)
+                {
+                    comandoSQL.Dispose();
+                }
                 if (this._SQLTransaccion == null)
                 {
                     this._SQLConexion.Close();
@@ -540,6 +549,7 @@ namespace TorveNia
         private DBRespuesta MSSQLRaw(Sentencia sentencia)
         {
             DBRespuesta respuesta = new DBRespuesta();
+            SqlCommand comandoSQL = null;
 
             try
             {
@@ -549,7 +559,6 @@ namespace TorveNia
                     this._SQLConexion.Open();
                 }
 
-                SqlCommand comandoSQL;
                 if (!sentencia.EsTransaccion)
                 {
                     // Nombre is run as the full SQL text with no parameters, so any values must
@@ -565,12 +574,14 @@ namespace TorveNia
                 switch (sentencia.Tipo)
                 {
                     case SentenciaTipo.Select:
-                        SqlDataAdapter adapter = new SqlDataAdapter();
-                        DataSet data = new DataSet();
+                        using (SqlDataAdapter adapter = new SqlDataAdapter())
+                        {
+                            DataSet data = new DataSet();
 
-                        adapter.SelectCommand = comandoSQL;
-                        adapter.Fill(data, "Datos");
-                        respuesta.DataView = data.Tables[0].DefaultView;
+                            adapter.SelectCommand = comandoSQL;
+                            adapter.Fill(data, "Datos");
+                            respuesta.DataView = data.Tables[0].DefaultView;
+                        }
                         break;
                     case SentenciaTipo.Insert:
                         Object scalar = comandoSQL.ExecuteScalar();
@@ -595,7 +606,6 @@ namespace TorveNia
                 }
 
                 respuesta.Respuesta = DBRespuestaTipo.Correcto;
-                comandoSQL.Dispose();
                 return respuesta;
             }
             catch (SqlException SQLException)
@@ -605,7 +615,12 @@ namespace TorveNia
             }
             finally
             {
-                // As in MSSQL, the connection stays open only while a transaction is active.
+                // As in MSSQL, the command is disposed, and the connection stays open only while a
+                // transaction is active.
+                if (comandoSQL != null)
+                {
+                    comandoSQL.Dispose();
+                }
                 if (this._SQLTransaccion == null)
                 {
                     this._SQLConexion.Close();
