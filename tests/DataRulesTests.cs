@@ -80,5 +80,6 @@ public class DataRulesTests
         Assert.Equal("en", ireal.GetLanguageCode(TextToSpeechLanguage.English));
         Assert.Equal("es-ES", ireal.GetLanguageCode(TextToSpeechLanguage.Spanish));
         Assert.Equal("es-LA", ireal.GetLanguageCode(TextToSpeechLanguage.SpanishLA));
+        Assert.Equal("bg", ireal.GetLanguageCode(TextToSpeechLanguage.Bulgarian));
     }
 }

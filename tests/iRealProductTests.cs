@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using RalsaZa;
 using SysUsers;
 using TorveNia;
@@ -100,6 +102,13 @@ public class iRealProductTests
         Assert.Equal(read.Created, read.Modified);
         Assert.Equal(product.Name, read.Products.Single().Name);
         Assert.Empty(ireal.GetProject(second.ID, "no such product", 0).Products);
+
+        // A project sent on is read back with the data-contract serializer.
+        DataContractSerializer serializer = new DataContractSerializer(typeof(Project));
+        MemoryStream stream = new MemoryStream();
+        serializer.WriteObject(stream, read);
+        stream.Position = 0;
+        Assert.Equal(product.Name, ((Project)serializer.ReadObject(stream)).Products.Single().Name);
 
         string renamed = Unique("Renamed");
         ireal.UpdateProject(new Project { ID = second.ID, Name = renamed });

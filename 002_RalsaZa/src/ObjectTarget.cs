@@ -70,10 +70,7 @@ namespace RalsaZa
         }
     }
 
-    /// <summary>
-    /// Only a data contract, not marked Serializable, so binary or SOAP runtime serialization of an
-    /// ObjectTarget with a mask set fails while data-contract and XML output still work.
-    /// </summary>
+    [Serializable]
     [DataContract]
     public class ObjectTargetMask
     {

@@ -21,9 +21,9 @@ private List<Product> _Products = new List<Product>();
 public Product[] Products
 {
     get { return _Products.ToArray(); }
-    // Clear runs first, then AddRange; a null value throws after the clear and leaves the project
-    // with no products.
-    set { _Products.Clear(); _Products.AddRange(value); }
+    // The list is replaced by a copy of value, so it needs no initializer (the data-contract
+    // serializer skips it); a null value throws and leaves the products as they were.
+    set { _Products = new List<Product>(value); }
 }
 
 private string _Name;

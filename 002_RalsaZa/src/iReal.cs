@@ -3664,7 +3664,7 @@ namespace RalsaZa
                 case TextToSpeechLanguage.Breton:
                     result = "br"; break;
                 case TextToSpeechLanguage.Bulgarian:
-                    result = ""; break;
+                    result = "bg"; break;
                 case TextToSpeechLanguage.Cambodian:
                     result = "km"; break;
                 case TextToSpeechLanguage.Catalan:
