@@ -37,10 +37,11 @@ namespace SysUsers
 		
 		public string EncryptMD5(string texto)
 		{
-			MD5 md5Hash = MD5.Create();
-
-			// Convert the input string to a byte array and compute the hash.
-			return GetMd5Hash(md5Hash, texto);
+			using (MD5 md5Hash = MD5.Create())
+			{
+				// Convert the input string to a byte array and compute the hash.
+				return GetMd5Hash(md5Hash, texto);
+			}
 		}
 
 		static string GetMd5Hash(MD5 md5Hash, string input) 
