@@ -233,6 +233,10 @@ public class iRealARObjectTests
         Assert.Equal(new[] { (1, "Next", 10.0, 20.0, 30.0) },
             v.Items[0].References.Select(r => (r.ItemIndexToGo, r.Title, r.RotationX, r.RotationY, r.RotationZ)));
         Assert.Empty(v.Items[1].References);
+
+        Video noTitle = NewVideo();
+        noTitle.Items[0].References[0].Title = null;
+        Assert.Equal("", Stored(noTitle).Items[0].References[0].Title);
     }
 
     [Fact]
@@ -254,6 +258,10 @@ public class iRealARObjectTests
         ImageSlide back = Stored(noLink);
         Assert.Equal((null, null, null),
             (back.LinkUrl, ((ImageSlide)_Real.GetARObject(back.ID)).LinkUrl, _Real.GetARObjectImageSlide(back.ID).LinkUrl));
+
+        ImageSlide noTitle = NewImageSlide();
+        noTitle.Items[0].References[1].Title = null;
+        Assert.Equal("", Stored(noTitle).Items[0].References[1].Title);
     }
 
     [Fact]

@@ -1136,7 +1136,7 @@ namespace RalsaZa
                     for (int i = 0; i < item.References.Length; i++)
                     {
                         s += item.References[i].ItemIndexToGo + ";";
-                        s += item.References[i].Title.ToString() + ";";
+                        s += item.References[i].Title + ";";
                         s += (int)item.References[i].RotationX + ";";
                         s += (int)item.References[i].RotationY + ";";
                         s += (int)item.References[i].RotationZ;
@@ -1297,7 +1297,7 @@ namespace RalsaZa
                     for (int i = 0; i < item.References.Length; i++)
                     {
                         s += item.References[i].ItemIndexToGo + ";";
-                        s += item.References[i].Title.ToString() + ";";
+                        s += item.References[i].Title + ";";
                         s += (int)item.References[i].RotationX + ";";
                         s += (int)item.References[i].RotationY + ";";
                         s += (int)item.References[i].RotationZ;
