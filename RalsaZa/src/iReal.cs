@@ -59,7 +59,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductNotificationAnswers";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             // Every statement copies the current transaction flag so it runs inside a transaction
             // opened by the caller or by UpdateMarker/InsertMarker.
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
@@ -175,7 +175,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductNotifications";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ProductID.ToString()));
 
@@ -195,7 +195,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductNotification";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -237,7 +237,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetUsedImageTargets";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(productID.ToString()));
 
@@ -260,7 +260,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetUsedFrameMarkerIDs";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(productID.ToString()));
 
@@ -356,7 +356,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateFrameMarker";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.MarkerID.ToString()));
@@ -379,7 +379,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateImageTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -412,7 +412,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateCylinderTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -437,7 +437,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateMultiTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -465,7 +465,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateObjectTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -523,7 +523,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateGroundPlane";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     // Mode is the only enum passed with the text flag here; the insert sends it
@@ -561,7 +561,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "UpdateVuMark";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ID.ToString()));
                     sentencia.AgregarParametro(new Parametro(((int)m.Type).ToString()));
@@ -594,7 +594,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertFrameMarker";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.MarkerID.ToString()));
@@ -652,7 +652,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertImageTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -710,7 +710,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertCylinderTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -762,7 +762,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertMultiTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -817,7 +817,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertObjectTarget";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(m.Target, true));
@@ -901,7 +901,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertGroundPlane";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(((int)m.Mode).ToString()));
@@ -963,7 +963,7 @@ namespace RalsaZa
                     Sentencia sentencia = new Sentencia();
 
                     sentencia.Nombre = "InsertVuMark";
-                    sentencia.Tipo = SentenciaTipo.Other;
+                    sentencia.Tipo = SentenciaTipo.Scalar;
                     sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
                     sentencia.AgregarParametro(new Parametro(m.ProductID.ToString()));
                     sentencia.AgregarParametro(new Parametro(((int)m.Type).ToString()));
@@ -1017,7 +1017,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertVideo";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(video.Url, true));
@@ -1160,7 +1160,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertHolder";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(holder.Width.ToString().Replace(",", ".")));
@@ -1226,7 +1226,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertImageSlide";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(slide.Width.ToString().Replace(",", ".")));
@@ -1320,7 +1320,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertAsset3D";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
@@ -1398,7 +1398,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertTextToSpeech";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(tts.Paragraph.Text, true));
@@ -1474,7 +1474,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertContentFeed";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(feed.FeedUrl, true));
@@ -1518,7 +1518,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertContactInfo";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(contactInfo.Width.ToString().Replace(",", ".")));
@@ -1581,7 +1581,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertWebView";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             if (view.Url != null && view.Url != "")
@@ -1636,7 +1636,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "InsertAssistant";
-            sentencia.Tipo = SentenciaTipo.Other;
+            sentencia.Tipo = SentenciaTipo.Scalar;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
             sentencia.AgregarParametro(new Parametro(assistant.Width.ToString().Replace(",", ".")));
@@ -1692,7 +1692,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetMarker";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -1712,7 +1712,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetMarkers";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(productID.ToString()));
 
@@ -2054,7 +2054,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProduct";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2080,7 +2080,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductsByLocation";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             // Coordinates use a dot as the decimal separator whatever the culture.
             sentencia.AgregarParametro(new Parametro(location.Latitude.ToString().Replace(",", ".")));
@@ -2096,7 +2096,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProducts";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(projectID.ToString()));
             sentencia.AgregarParametro(new Parametro(filter, true));
@@ -2110,7 +2110,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductsByReferrer";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(referrer, true));
             sentencia.AgregarParametro(new Parametro(filter, true));
@@ -2124,7 +2124,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProductsByName";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(filter, true));
             sentencia.AgregarParametro(new Parametro(limit.ToString()));
@@ -2137,7 +2137,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProject";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2159,7 +2159,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetProjects";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(userID.ToString()));
             sentencia.AgregarParametro(new Parametro(filter, true));
@@ -2410,7 +2410,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetFrameMarker";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2430,7 +2430,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetImageTarget";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2450,7 +2450,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetCylinderTarget";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2470,7 +2470,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetMultiTarget";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2490,7 +2490,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetObjectTarget";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2510,7 +2510,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetGroundPlane";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2530,7 +2530,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetVuMark";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2751,7 +2751,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjects";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(markerID.ToString()));
 
@@ -2763,7 +2763,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObject";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2878,7 +2878,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectVideo";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -2982,7 +2982,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectAsset3D";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3054,7 +3054,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectImageSlide";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
             
@@ -3102,7 +3102,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetVideoItems";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(videoID.ToString()));
 
@@ -3166,7 +3166,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetImageSlideItems";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(imageSlideID.ToString()));
 
@@ -3226,7 +3226,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectTextToSpeech";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3303,7 +3303,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectContentFeed";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3342,7 +3342,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectContactInfo";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3381,7 +3381,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetContactInfoItems";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(imageSlideID.ToString()));
 
@@ -3408,7 +3408,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectWebView";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3450,7 +3450,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectHolder";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3484,7 +3484,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectAssistant";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(ID.ToString()));
 
@@ -3508,7 +3508,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetAssistantByAssistantID";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(assistantID, true));
 
@@ -3567,7 +3567,7 @@ namespace RalsaZa
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetARObjectActions";
-            sentencia.Tipo = SentenciaTipo.Query;
+            sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             sentencia.AgregarParametro(new Parametro(arObjectID.ToString()));
 

@@ -67,7 +67,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrationsPerProjectCount";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(projectID.ToString(), false));
             DBRespuesta respuesta = _TorveNia.SQL(sentencia);
@@ -86,7 +86,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrationsPerProductCount";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(productID.ToString(), false));
             DBRespuesta respuesta = _TorveNia.SQL(sentencia);
@@ -105,7 +105,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrationsCount";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
             DBRespuesta respuesta = _TorveNia.SQL(sentencia);
 
@@ -123,7 +123,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrations";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 
 			return prvGetDevicesRegistrations(sentencia, true);
@@ -133,7 +133,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrationsPerProject";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(projectID.ToString(), false));
 
@@ -144,7 +144,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetDevicesRegistrationsPerProduct";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(productID.ToString(), false));
 
@@ -155,7 +155,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "DeleteDeviceRegistration";
-            sentencia.Tipo = SentenciaTipo.TipoEliminacion;
+            sentencia.Tipo = SentenciaTipo.Delete;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.DeviceID, true));
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.ProductID.ToString(), false));
@@ -166,7 +166,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "InsertDeviceRegistration";
-            sentencia.Tipo = SentenciaTipo.TipoInsercion;
+            sentencia.Tipo = SentenciaTipo.Insert;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.Date.ToString("yyyyMMdd HH:mm:ss"), true));
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.DeviceID, true));
@@ -201,7 +201,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUserByCredentials";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userName, true));
 			sentencia.AgregarParametro(new Parametro(password, true));
@@ -222,7 +222,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "EnableUser";
-			sentencia.Tipo = SentenciaTipo.TipoModificacion;
+			sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(enabled).ToString(), false));
@@ -233,7 +233,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "ValidateUserEmail";
-			sentencia.Tipo = SentenciaTipo.TipoModificacion;
+			sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userID.ToString(), false));
 
@@ -244,7 +244,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "ModifyUserPassword";
-			sentencia.Tipo = SentenciaTipo.TipoInsercion;
+			sentencia.Tipo = SentenciaTipo.Insert;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(password, true));
@@ -256,7 +256,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "DeletePlan";
-            sentencia.Tipo = SentenciaTipo.TipoEliminacion;
+            sentencia.Tipo = SentenciaTipo.Delete;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(ID.ToString(), false));
 			_TorveNia.SQL(sentencia);
@@ -266,7 +266,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "InsertPlan";
-            sentencia.Tipo = SentenciaTipo.TipoInsercion;
+            sentencia.Tipo = SentenciaTipo.Insert;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(plan.Name, true));
 			sentencia.AgregarParametro(new Parametro(((int)plan.Interval).ToString(), false));
@@ -297,7 +297,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "UpdatePlan";
-            sentencia.Tipo = SentenciaTipo.TipoModificacion;
+            sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(plan.ID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(plan.Name, true));
@@ -329,7 +329,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetPlans";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			return prvGetPlans(sentencia);
 		}
@@ -337,7 +337,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetPlan";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(ID.ToString(), false));
 			Plan[] planesArray = new Plan[0];
@@ -355,7 +355,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUserPlan";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userID.ToString(), false));
 			UserPlan[] planesArray = new UserPlan[0];
@@ -381,7 +381,7 @@ namespace SysUsers
 
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "InsertUser";
-			sentencia.Tipo = SentenciaTipo.TipoInsercionDatos;
+			sentencia.Tipo = SentenciaTipo.Insert;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(user.Person.Name, true));
 			if (user.Person.BirthDate > DateTime.MinValue)
@@ -424,7 +424,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "ModifyUser";
-			sentencia.Tipo = SentenciaTipo.TipoModificacion;
+			sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(user.Person.ID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(user.Person.Name, true));
@@ -473,7 +473,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "ModifyUserAdministrative";
-			sentencia.Tipo = SentenciaTipo.TipoModificacion;
+			sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(user.Person.ID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(user.Person.Name, true));
@@ -520,7 +520,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUserByLogin";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(login, true));
 			User[] userArray = new User[0];
@@ -539,7 +539,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUserByEmail";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(email, true));
 			User[] userArray = new User[0];
@@ -558,7 +558,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUser";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(ID.ToString(), false));
 			User[] userArray = new User[0];
@@ -577,7 +577,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUsers";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(((int)type).ToString(), false));
 			sentencia.AgregarParametro(new Parametro(email, true));
@@ -773,7 +773,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "DeleteAdvertising";
-            sentencia.Tipo = SentenciaTipo.TipoEliminacion;
+            sentencia.Tipo = SentenciaTipo.Delete;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(ID.ToString(), false));
 			_TorveNia.SQL(sentencia);
@@ -783,7 +783,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "InsertAdvertising";
-            sentencia.Tipo = SentenciaTipo.TipoInsercion;
+            sentencia.Tipo = SentenciaTipo.Insert;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(advertising.Name, true));
 			sentencia.AgregarParametro(new Parametro(advertising.UserPlanID.ToString(), false));
@@ -801,7 +801,7 @@ namespace SysUsers
         {
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "UpdateAdvertising";
-            sentencia.Tipo = SentenciaTipo.TipoModificacion;
+            sentencia.Tipo = SentenciaTipo.Update;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(advertising.ID.ToString(), false));
 			sentencia.AgregarParametro(new Parametro(advertising.Name, true));
@@ -819,7 +819,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetAdvertising";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(ID.ToString(), false));
 			Advertising[] result = new Advertising[0];
@@ -836,7 +836,7 @@ namespace SysUsers
 		{
             Sentencia sentencia = new Sentencia();
             sentencia.Nombre = "GetAdvertisings";
-            sentencia.Tipo = SentenciaTipo.TipoConsulta;
+            sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(((int)type).ToString(), false));
 			return prvGetAdvertisings(sentencia);
@@ -846,7 +846,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetNextAdvertising";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(((int)type).ToString(), false));
 			Advertising[] result = new Advertising[0];
@@ -863,7 +863,7 @@ namespace SysUsers
 		{
 			Sentencia sentencia = new Sentencia();
 			sentencia.Nombre = "GetUserPlanAdvertisings";
-			sentencia.Tipo = SentenciaTipo.TipoConsulta;
+			sentencia.Tipo = SentenciaTipo.Select;
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(userPlanID.ToString(), false));
 			return prvGetAdvertisings(sentencia);

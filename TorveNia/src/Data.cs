@@ -846,15 +846,7 @@ namespace TorveNia
         Insert = 2,
         Update = 3,
         Delete = 4,
-        Scalar = 5,
-        // Otros nombres de los mismos tipos.
-        Query = Select,
-        TipoConsulta = Select,
-        TipoInsercion = Insert,
-        TipoInsercionDatos = Insert,
-        TipoModificacion = Update,
-        TipoEliminacion = Delete,
-        Other = Scalar
+        Scalar = 5
     }
 
     public enum TipoSentenciaSql
