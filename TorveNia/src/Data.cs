@@ -869,8 +869,8 @@ namespace TorveNia
     {
         SQLite = 1,
         MSSQL = 2,
-        C = 3,
-        D = 4
+        MySQL = 3,
+        Otros = 4
     }
 
     /// <summary>
