@@ -3373,17 +3373,14 @@ namespace RalsaZa
             return registros;
         }
 
-        /// <summary>
-        /// The parameter holds the contact-info ID whose items are read.
-        /// </summary>
-        private ContactInfoItem[] prvGetContactInfoItems(long imageSlideID)
+        private ContactInfoItem[] prvGetContactInfoItems(long contactInfoID)
         {
             Sentencia sentencia = new Sentencia();
 
             sentencia.Nombre = "GetContactInfoItems";
             sentencia.Tipo = SentenciaTipo.Select;
             sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
-            sentencia.AgregarParametro(new Parametro(imageSlideID.ToString()));
+            sentencia.AgregarParametro(new Parametro(contactInfoID.ToString()));
 
             DBRespuesta resultado = _TorveNia.SQL(sentencia);
             ContactInfoItem[] registros = new ContactInfoItem[resultado.DataView.Count];
