@@ -1,6 +1,6 @@
 -- RalsaZa: the tables and stored procedures that iReal calls (T-SQL; batches end with GO).
 
--- ==== Projects, products, notifications and the marker table (part 1) ====
+-- ==== Projects, products, notifications and the marker table ====
 
 CREATE TABLE Project (
     ID bigint IDENTITY(1,1) PRIMARY KEY,
@@ -229,9 +229,7 @@ CREATE PROCEDURE GetMarker @ID bigint AS
 SELECT ID, ProductID, Type FROM Marker WHERE ID = @ID;
 GO
 
--- ==== end of part 1 ====
-
--- ==== Marker kinds (part 2) ====
+-- ==== Marker kinds ====
 
 CREATE TABLE FrameMarker (
     MarkerID bigint NOT NULL PRIMARY KEY REFERENCES Marker(ID) ON DELETE CASCADE,
@@ -470,9 +468,7 @@ CREATE PROCEDURE GetUsedFrameMarkerIDs @ProductID bigint AS
 SELECT FrameMarkerID AS MarkerID FROM FrameMarker WHERE MarkerID IN (SELECT ID FROM Marker WHERE ProductID = @ProductID);
 GO
 
--- ==== end of part 2 ====
-
--- ==== AR objects, items and actions (part 3) ====
+-- ==== AR objects, items and actions ====
 
 -- Common columns of every AR object; Type is the code prvGetARObjects switches on. No insert
 -- writes Enabled, so a new AR object starts enabled until UpdateARObjectStatus changes it.
@@ -918,5 +914,3 @@ GO
 CREATE PROCEDURE AddActionInteraction @ARObjectID bigint, @Type tinyint AS
 UPDATE ARAction SET Interactions = Interactions + 1 WHERE ARObjectID = @ARObjectID AND Type = @Type;
 GO
-
--- ==== end of part 3 ====
