@@ -159,7 +159,7 @@ namespace SysUsers
 			sentencia.EsTransaccion = _TorveNia.EstaEnTransaccion;
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.DeviceID, true));
 			sentencia.AgregarParametro(new Parametro(deviceRegistration.ProductID.ToString(), false));
-            DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+            _TorveNia.SQL(sentencia);
         }
 
         public void InsertDeviceRegistration(DeviceRegistration deviceRegistration)
@@ -191,7 +191,7 @@ namespace SysUsers
 				sentencia.AgregarParametro(new Parametro("null", false));
 			}
 
-            DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+            _TorveNia.SQL(sentencia);
         }
 		#endregion
 
@@ -290,7 +290,7 @@ namespace SysUsers
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.Immersion).ToString(), false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.MixedReality).ToString(), false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.ProximityMarketing).ToString(), false));
-            DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+            _TorveNia.SQL(sentencia);
         }
 
         public void UpdatePlan(Plan plan)
@@ -322,7 +322,7 @@ namespace SysUsers
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.Immersion).ToString(), false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.MixedReality).ToString(), false));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(plan.ProximityMarketing).ToString(), false));
-			DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+			_TorveNia.SQL(sentencia);
         }
 
 		public Plan[] GetPlans()
@@ -794,7 +794,7 @@ namespace SysUsers
 			sentencia.AgregarParametro(new Parametro(advertising.StartingCount.ToString().Replace(",", "."), false));
 			sentencia.AgregarParametro(new Parametro(advertising.StartingDate.ToString("yyyyMMdd HH:mm:ss"), true));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(advertising.Enabled).ToString(), false));
-            DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+            _TorveNia.SQL(sentencia);
         }
 
         public void UpdateAdvertising(Advertising advertising)
@@ -812,7 +812,7 @@ namespace SysUsers
 			sentencia.AgregarParametro(new Parametro(advertising.StartingCount.ToString().Replace(",", "."), false));
 			sentencia.AgregarParametro(new Parametro(advertising.StartingDate.ToString("yyyyMMdd HH:mm:ss"), true));
 			sentencia.AgregarParametro(new Parametro(Convert.ToInt32(advertising.Enabled).ToString(), false));
-            DBRespuesta respuesta = _TorveNia.SQL(sentencia);
+            _TorveNia.SQL(sentencia);
         }
 
 		public Advertising GetAdvertising(long ID)
